@@ -12,7 +12,14 @@ public class StateHelp : MonoBehaviour
         cameraGame.SetActive(false);
     }
 
+    // Le bouton Suivant : l'écran suivant, et le menu après le score
     public void NextSlide()
     {
+        // Le bouton peut être sur un écran pas encore affiché, sans Awake : on prend le singleton
+        var stateMachine = StateMachine.instance;
+        if (stateMachine.state < State.GAME)
+            stateMachine.SetState(stateMachine.state + 1);
+        else if (stateMachine.state > State.GAME)
+            stateMachine.SetState(State.MENU);
     }
 }
