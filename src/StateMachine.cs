@@ -95,6 +95,9 @@ public class StateMachine : MonoBehaviour {
     		MenuCamera.SetActive(false);
             Help3.SetActive(false);
     		GameCamera.SetActive(true);
+            // Les HP et le temps repartent à chaque partie : l'écran de score a lu ceux de la partie d'avant
+            nbHealth = 5;
+            timeInGame = 0;
 		} 
 		else if(state == State.WIN){
             GameCamera.SetActive(false);
@@ -128,9 +131,6 @@ public class StateMachine : MonoBehaviour {
 		} 
 		else if(state == State.GAME){
 		    GameCamera.SetActive(false);
-		    // Health resets when leaving GAME, after StateGame has already chosen WIN or LOSE from
-		    // it.
-		    nbHealth = 5;
 		    GameObject[] objects = GameObject.FindGameObjectsWithTag("Bullet");
             foreach (GameObject o in objects) Destroy(o);
             objects = GameObject.FindGameObjectsWithTag("Cat");

@@ -165,4 +165,20 @@ public class GameTests
         Assert.Equal(State.MENU, machine.state);
         Assert.Equal(machine.MenuCamera, screens.Single(s => s.activeInHierarchy));
     }
+
+    [Fact]
+    public void ALostRoundScoresItsTimeAloneAndTheNextRoundStartsAfresh()
+    {
+        Play();
+        while (machine.state == State.GAME) Engine.Step();
+        Assert.Equal(State.LOSE, machine.state);
+        Assert.Equal("Score " + Mathf.RoundToInt(machine.timeInGame * 100), machine.LoseCamera.GetComponent<Text>().text);
+
+        Scene.Next();
+        Play();
+        Assert.Equal(5, machine.nbHealth);
+        Assert.Equal(0f, machine.timeInGame);
+        Engine.Step();
+        Assert.Equal(State.GAME, machine.state);
+    }
 }
