@@ -56,7 +56,7 @@ namespace UnityEngine
                 }
                 body.transform.position = p;
             }
-            var colliders = GameObject.Live<SphereCollider>().ToList();
+            var colliders = GameObject.Live<SphereCollider>();
             var now = new HashSet<(SphereCollider, SphereCollider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)

@@ -80,7 +80,7 @@ namespace UnityEngine
             return c;
         }
 
-        internal static IEnumerable<T> Live<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
+        internal static List<T> Live<T>() => all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
         public static GameObject Find(string name) => all.FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
