@@ -96,7 +96,7 @@ namespace UnityEngine
             g.transform.localScale = transform.localScale;
             foreach (var c in components.Where(c => c != transform))
             {
-                var copy = (Component)c.Copy();
+                var copy = c.Copy();
                 copy.gameObject = g;
                 g.components.Add(copy);
                 map[c] = copy;
@@ -210,7 +210,7 @@ namespace UnityEngine
         public static void Step()
         {
             var scripts = GameObject.Live<MonoBehaviour>();
-            foreach (var m in scripts.Where(m => !m.started).ToList())
+            foreach (var m in scripts.Where(m => !m.started))
             {
                 m.started = true;
                 m.Send("Start");
