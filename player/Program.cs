@@ -39,7 +39,7 @@ public static class Program
                 Engine.Step();
                 return true;
             case "wait" when words.Length == 2 && Number(1, out x):
-                for (int frame = Mathf.RoundToInt(x / Time.deltaTime); frame > 0; frame--) Engine.Step();
+                Engine.Wait(x);
                 return true;
         }
         return false;

@@ -20,11 +20,6 @@ public class GameTests
 
     static GameObject[] Enemies() => GameObject.FindGameObjectsWithTag("Cat").Concat(GameObject.FindGameObjectsWithTag("Pigeon")).ToArray();
 
-    static void Wait(float seconds)
-    {
-        for (int frame = Mathf.RoundToInt(seconds / Time.deltaTime); frame > 0; frame--) Engine.Step();
-    }
-
     // Du menu à la partie, par les trois pages d'aide
     static void Play()
     {
@@ -64,21 +59,21 @@ public class GameTests
         Play();
         var left = GameObject.Find("LeftSide").GetComponent<CameraRotation>();
         left.OnPointerEnter(null);
-        Wait(0.5f);
+        Engine.Wait(0.5f);
         left.OnPointerExit(null);
         var turned = GameCamera.rotation;
-        Wait(0.5f);
+        Engine.Wait(0.5f);
         Assert.Equal(turned, GameCamera.rotation);
         Assert.InRange(turned.y, -0.3f, -0.1f);
 
         left.OnPointerEnter(null);
-        Wait(2);
+        Engine.Wait(2);
         Assert.InRange(GameCamera.rotation.y, -0.39f, -0.38f);
 
         // Vers le bas rien ne tourne tant que la caméra regarde à l'horizontale
         var level = GameCamera.rotation;
         GameObject.Find("DownSide").GetComponent<CameraRotation>().OnPointerEnter(null);
-        Wait(1);
+        Engine.Wait(1);
         Assert.Equal(level, GameCamera.rotation);
     }
 
@@ -93,9 +88,9 @@ public class GameTests
         var velocity = bullet.GetComponent<Rigidbody>().velocity;
         Assert.True(Vector3.Distance(Camera.main.ScreenPointToRay(new Vector3(600, 450, 0)).direction, velocity.normalized) < 0.001f);
         Assert.True(Vector3.Distance(canon + velocity * Time.deltaTime, bullet.transform.position) < 0.001f);
-        Wait(1.9f);
+        Engine.Wait(1.9f);
         Assert.True(bullet != null);
-        Wait(0.2f);
+        Engine.Wait(0.2f);
         Assert.True(bullet == null);
     }
 
@@ -105,17 +100,17 @@ public class GameTests
         Play();
         var player = GameObject.FindGameObjectWithTag("Player").transform.position;
         var thief = Object.Instantiate(machine.CatPrefab, player + new Vector3(0, 0, 3), Quaternion.Euler(0, 45, 0));
-        Wait(1);
+        Engine.Wait(1);
         Assert.Equal(2, thief.transform.childCount);
         Assert.Equal(4, machine.nbHealth);
 
         var other = Object.Instantiate(machine.CatPrefab, thief.transform.position + new Vector3(2, 0, 1), Quaternion.Euler(0, 45, 0));
         Shoot(thief.transform.position);
-        Wait(0.5f);
+        Engine.Wait(0.5f);
         Assert.Equal("CatHit", thief.GetComponent<Ennemy>().audioSource.clip.name);
         Assert.Equal(1, thief.transform.childCount);
         Assert.True(thief != null);
-        Wait(1);
+        Engine.Wait(1);
         Assert.True(thief == null);
         Assert.Equal(2, other.transform.childCount);
         Assert.True(machine.fallingNuts == null);

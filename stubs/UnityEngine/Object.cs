@@ -227,6 +227,12 @@ namespace UnityEngine
             Input.down = false;
         }
 
+        // Les frames de tant de secondes
+        public static void Wait(float seconds)
+        {
+            for (int frame = Mathf.RoundToInt(seconds / Time.deltaTime); frame > 0; frame--) Step();
+        }
+
         // Vide la scène et remet le temps à zéro
         public static void Clear()
         {
