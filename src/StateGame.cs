@@ -24,7 +24,7 @@ public class StateGame : MonoBehaviour
     void Update()
     {
         // On met à jour le temps écouler à chaque frame 
-        stateMachine.timeInGame += Time.fixedDeltaTime;
+        stateMachine.timeInGame += Time.deltaTime;
 
         // Si on à surviver le temps imparti c'est un WIN
         if (stateMachine.timeInGame > 150) 
