@@ -141,9 +141,9 @@ public class StateMachine : MonoBehaviour {
             foreach (GameObject o in objects) Destroy(o);
             // Camera.main is read while GameCamera was just deactivated, so it resolves to
             // whichever tagged camera is still active.
-            var age = Camera.main;
-            age.transform.position = new Vector3(0,1.5f,0);
-            age.transform.rotation = Quaternion.identity;
+            var mainCamera = Camera.main;
+            mainCamera.transform.position = new Vector3(0,1.5f,0);
+            mainCamera.transform.rotation = Quaternion.identity;
 		} 
 		else if(state == State.WIN){
             WinCamera.SetActive(false);
