@@ -43,14 +43,14 @@ public class StateGame : MonoBehaviour
         if(nextAlarm > 0 && Time.time > nextAlarm)
         {
             // On fait apparaître un ennemi
-            PopPlayer();
+            PopEnnemy();
             // On resette l'alarm
             nextAlarm = Time.time + Random.Range(3.0f, 7f);
         }
     }
 
     // Fonction pour faire apparaître l'ennemi
-    void PopPlayer()
+    void PopEnnemy()
     {
         // On regarde aléatoirement si l'ennemi est un chat ou un pigeon
         switch (Random.Range(0, 2))
