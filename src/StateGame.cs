@@ -58,12 +58,12 @@ public class StateGame : MonoBehaviour
             // Random.Range with ints excludes the maximum, so 0 and 1 are equally likely;
             // nbrSpawEnnemy must not exceed the found spawns.
             case 0:
-                var CatPlayer = Instantiate(stateMachine.CatPrefab, stateMachine.SpawnEnnemy[Random.Range(0, stateMachine.nbrSpawEnnemy)].transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 45, 0));
+                Instantiate(stateMachine.CatPrefab, stateMachine.SpawnEnnemy[Random.Range(0, stateMachine.nbrSpawEnnemy)].transform.position + new Vector3(0, 0.5f, 0), Quaternion.Euler(0, 45, 0));
                 break;
             case 1:
                 // Pigeons spawn 3 units up, cats 0.5, matching that only cats have their height
                 // movement zeroed.
-                var PigeonPlayer = Instantiate(stateMachine.PigeonPrefab, stateMachine.SpawnEnnemy[Random.Range(0, stateMachine.nbrSpawEnnemy)].transform.position + new Vector3(0, 3f, 0), Quaternion.Euler(0, 45, 0));
+                Instantiate(stateMachine.PigeonPrefab, stateMachine.SpawnEnnemy[Random.Range(0, stateMachine.nbrSpawEnnemy)].transform.position + new Vector3(0, 3f, 0), Quaternion.Euler(0, 45, 0));
                 break;
         }
     }
