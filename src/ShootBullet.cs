@@ -18,7 +18,7 @@ public class ShootBullet : MonoBehaviour
         {
             audioCanon.Play();
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            var Ball = Instantiate(ballPrefab, posCanon.transform.position, transform.rotation) as GameObject;
+            var Ball = Instantiate(ballPrefab, posCanon.transform.position, transform.rotation);
             Ball.GetComponent<Rigidbody>().AddForce(ray.direction * 1000);
             // Bullets live two seconds, so misses never pile up.
             Destroy(Ball, 2);
