@@ -23,7 +23,6 @@ public class LifePointRender : MonoBehaviour
 
     void Awake()
     {
-        var health = healthImage.GetComponent<Image>();
         stateMachine = StateMachine.instance;
     }
 
